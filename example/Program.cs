@@ -46,7 +46,15 @@ public static class Program
         return character;
     }
 
-    public static StatusEffect Status(string tag, bool ended = false) => new() { HasEnded = ended, InheritedTags = { new Tag { TagName = tag } } };
+    static StatusEffect Status(string tag, bool ended = false) => new() { HasEnded = ended, InheritedTags = { new Tag { TagName = tag } } };
+
+    // An active Hex, an ended Hex and a status with another tag.
+    public static void AddStatuses(Character character) =>
+        character.StatusEffectMngr.Statuses.AddRange(new[] { Status("Hex"), Status("Hex", true), Status("Boon") });
+
+    // The stats that UpdtRapt stacks on: ires2, dres2, dup2 and iup2, in that order.
+    public static Stat[] HexStats(Character character) => new[] { character.Stats.m_impactResistance,
+        character.Stats.m_resistanceModifiers, character.Stats.m_damageModifiers, character.Stats.m_impactModifier };
 
     public static SkinHa.WD BlastWD() => ResourcesPrefabManager.Instance.GetItemPrefab(-55005).transform.Find("Effects")
         .GetComponent<ShootBlast>().BaseBlast.transform.Find("Effects").GetComponent<SkinHa.WD>();
@@ -65,10 +73,9 @@ public static class Program
         Load();
 
         var player = NewCharacter(-55006);
-        player.StatusEffectMngr.Statuses.AddRange(new[] { Status("Hex"), Status("Hex", true), Status("Boon") });
+        AddStatuses(player);
         player.StatusEffectMngr.ProcessUpdate();
-        var stats = player.Stats;
-        foreach (var stat in new[] { stats.m_impactResistance, stats.m_resistanceModifiers, stats.m_damageModifiers, stats.m_impactModifier })
+        foreach (var stat in HexStats(player))
             foreach (var stack in stat.Stacks.Values)
                 Console.WriteLine($"UpdtRapt: {stack.SourceID} = {stack.EffectiveValue}");
 

@@ -26,12 +26,11 @@ public class PluginTests
         var other = Program.NewCharacter();
         foreach (var character in new[] { learned, other })
         {
-            character.StatusEffectMngr.Statuses.AddRange(new[] { Program.Status("Hex"), Program.Status("Hex", true), Program.Status("Boon") });
+            Program.AddStatuses(character);
             character.StatusEffectMngr.ProcessUpdate();
         }
-        Stat[] Stats(Character c) => new[] { c.Stats.m_impactResistance, c.Stats.m_resistanceModifiers, c.Stats.m_damageModifiers, c.Stats.m_impactModifier };
-        Assert.Equal(new[] { 8.2, 8.2, 0.1, 0.1 }, Stats(learned).Zip(new[] { "ires2", "dres2", "dup2", "iup2" }, (stat, id) => Math.Round(stat.Stacks[id].EffectiveValue, 3)));
-        Assert.All(Stats(other), stat => Assert.Empty(stat.Stacks));
+        Assert.Equal(new[] { 8.2, 8.2, 0.1, 0.1 }, Program.HexStats(learned).Zip(new[] { "ires2", "dres2", "dup2", "iup2" }, (stat, id) => Math.Round(stat.Stacks[id].EffectiveValue, 3)));
+        Assert.All(Program.HexStats(other), stat => Assert.Empty(stat.Stacks));
     }
 
     [Fact]
