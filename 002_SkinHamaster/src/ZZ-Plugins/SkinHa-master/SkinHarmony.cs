@@ -89,7 +89,7 @@ namespace SkinHa
                     }
                 }
                 DamageList damageList = this.DealHit(_targetCharacter);
-                weapon.ProcessDamageDealt(damageList);
+                if (weapon != null) weapon.ProcessDamageDealt(damageList);
             }
         }
     }
