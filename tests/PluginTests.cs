@@ -54,9 +54,9 @@ public class PluginTests
         Assert.Equal(new[] { (DamageType.Types.Fire, 2f), (DamageType.Types.Physical, 0f) }, target.Hits.Single().Select(d => (d.Type, d.Damage)));
         Assert.Same(target.Hits[0], player.CurrentWeapon.DamageDealt.Single());
         Assert.Empty(dead.Hits);
-        var unarmedTarget = Program.NewCharacter();
-        Program.Hit(Program.NewCharacter(), unarmedTarget);
-        Assert.Equal((DamageType.Types.Physical, 0f), unarmedTarget.Hits.Single().Select(d => (d.Type, d.Damage)).Single());
+        var hitByUnarmed = Program.NewCharacter();
+        Program.Hit(Program.NewCharacter(), hitByUnarmed);
+        Assert.Equal((DamageType.Types.Physical, 0f), hitByUnarmed.Hits.Single().Select(d => (d.Type, d.Damage)).Single());
     }
 
     [Fact]
