@@ -12,7 +12,7 @@ public static class Program
         var plugins = new GameObject("BepInEx_Manager");
         plugins.AddComponent<raptupdate.Plugin>();
         plugins.AddComponent<SkinHa.Plugin>();
-        plugins.AddComponent<sokushin.sokus>();
+        plugins.AddComponent<sokushin.Plugin>();
         plugins.AddComponent<enough.notEnough>();
 
         var miasma = new GameObject("Miasma").AddComponent<AttackSkill>();

@@ -9,7 +9,7 @@ namespace sokushin
 {
     [BepInPlugin(GUID, NAME, VERSION)]
 
-    public class sokus : BaseUnityPlugin
+    public class Plugin : BaseUnityPlugin
 
     {
         #region
