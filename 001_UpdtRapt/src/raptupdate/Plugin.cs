@@ -32,7 +32,7 @@ namespace raptupdate
             
             
         [HarmonyPatch (typeof (StatusEffectManager), "ProcessUpdate", new Type[] { })] 
-        public class StatusEffectManager_thing {
+        public class StatusEffectManager_ProcessUpdate {
             [HarmonyPostfix]
             public static void Postfix (StatusEffectManager __instance){
                                 
