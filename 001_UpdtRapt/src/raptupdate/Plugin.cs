@@ -55,9 +55,9 @@ namespace raptupdate
             foreach (StatusEffect status in __instance.Statuses)
                 {
                 //checking if the thing has hex tag
-                foreach (Tag tags in status.InheritedTags)
+                foreach (Tag tag in status.InheritedTags)
                     {
-                    if (tags.TagName == "Hex")
+                    if (tag.TagName == "Hex")
                         {
                         ires2.EffectiveValue += 8.2f; //resist flat increase
                         dres2.EffectiveValue += 8.2f; 
@@ -72,9 +72,9 @@ namespace raptupdate
             foreach (StatusEffect status in __instance.Statuses)
                 {
                 //checking if the thing has hex tag
-                foreach (Tag tags in status.InheritedTags)
+                foreach (Tag tag in status.InheritedTags)
                     {
-                    if (tags.TagName == "Hex" && status.HasEnded == true || status == null)
+                    if (tag.TagName == "Hex" && status.HasEnded == true || status == null)
                         {
                         ires2.EffectiveValue -= 8.2f; //resist flat increase
                         dres2.EffectiveValue -= 8.2f; 
