@@ -39,7 +39,7 @@ namespace raptupdate
             Character character = __instance.m_character;
 
                                 
-            CharacterKnowledge charaknow = (CharacterKnowledge)character.Inventory.SkillKnowledge;
+            CharacterKnowledge charaknow = character.Inventory.SkillKnowledge;
             if (charaknow.IsItemLearned(-55006) == false) return; //checking if the character has learned Skill_Pyre
             
             

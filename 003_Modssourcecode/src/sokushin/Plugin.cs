@@ -56,8 +56,8 @@ namespace sokushin
             NeedPassiveSkill.NeedLevelEffects[] skillEffects = skillComponent.NeedEffects;
 
             // Modify the array directly
-            skillEffects.SetValue((object)Hung, 0);
-            skillEffects.SetValue((object)Starving, 1);
+            skillEffects.SetValue(Hung, 0);
+            skillEffects.SetValue(Starving, 1);
         }
     }
    

@@ -19,7 +19,7 @@ namespace enough
 		internal void Awake()
 		{
 			Log = base.Logger;
-			Log.LogMessage((object)"Hello Banana from notEnough 1.0.0!");
+			Log.LogMessage("Hello Banana from notEnough 1.0.0!");
 			Harmony harmony2 = new Harmony("com.ZALRITRO.Trasmute");
 			harmony2.PatchAll(typeof(CharacterPatches));
 		}
