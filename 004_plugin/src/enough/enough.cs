@@ -20,8 +20,7 @@ namespace enough
 		{
 			Log = base.Logger;
 			Log.LogMessage("Hello Banana from notEnough 1.0.0!");
-			Harmony harmony2 = new Harmony("com.ZALRITRO.Trasmute");
-			harmony2.PatchAll(typeof(CharacterPatches));
+			new Harmony("com.ZALRITRO.Trasmute").PatchAll(typeof(CharacterPatches));
 		}
 		internal void Update()
 		{
