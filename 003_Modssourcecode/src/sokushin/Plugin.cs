@@ -2,7 +2,6 @@ using BepInEx;
 using BepInEx.Configuration;
 using BepInEx.Logging;
 using SideLoader;
-using System.CodeDom;
 using UnityEngine;
 
 namespace sokushin

@@ -5,7 +5,6 @@ using BepInEx.Logging;
 using UnityEngine;
 using HarmonyLib;
 using BepInEx.Configuration;
-using System.Reflection.Emit;
 namespace enough
 {
 	[BepInPlugin(GUID, NAME, VERSION)]
